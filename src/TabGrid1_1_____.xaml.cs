@@ -56,6 +56,7 @@ namespace ウエイト日誌 {
 			combobox15.Text = rec.auxw;
 
 			AutoCompleteData = mainWind.wLog.GetAutoComplete();
+			autoCBox7.ItemsSource = AutoCompleteData;
 			autoCBox7.Text = rec.Comment;
 			label03.Content = mainWind.profile.ReadString("パーソナル", "サブグラフ", "ウェスト");
 
