@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.Net.Http;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -71,6 +72,33 @@ namespace ウエイト日誌
 
             User = new UserClass();
             this.UserChang(0);
+            this.InformationStart();
+        }
+
+        /// <summary>
+        /// Reads the maker's information text (one item a line, the newest version number first)
+        /// without holding up the window, then starts the ticker with its messages.
+        /// </summary>
+        private async void InformationStart()
+        {
+            InformationClass info = new InformationClass();
+            try
+            {
+                using HttpClient client = new HttpClient();
+                string text = await client.GetStringAsync("http://www.homepage.example/cm/info.txt");
+                info.WebTxData = text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
+                if (InformationClass.VersionCheck(info.WebTxData[0]))
+                {
+                    info.msg2 = "新しいバージョン (Ver." + info.WebTxData[0] + ") が公開されています";
+                }
+            }
+            catch (Exception)
+            {
+                info.errLevel = 1;
+                info.msg1 = "お知らせを取得できませんでした";
+            }
+            this.marquee.dataSet(info.msg1, info.msg2);
+            this.marquee.start();
         }
 
 
