@@ -87,12 +87,7 @@ namespace ウエイト日誌
             }
 
             //枠付グラフパネル: the clip keeps lines that leave the scale inside the grid.
-            Canvas cv = new Canvas();
-            cv.Width = r.Width;
-            cv.Height = r.Height;
-            cv.Margin = new Thickness(r.X, r.Y, 0, 0);
-            cv.Clip = new RectangleGeometry(new Rect(0, 0, r.Width, r.Height));
-            canvas1.Children.Add(cv);
+            Canvas cv = GraphPanel(canvas1, r);
 
             Func<double, double> weightY = d => cv.Height - (d - 体重位置 * 0.5) * wy;
             Func<double, double> fatY = d => cv.Height - (d - 脂肪位置 * 0.5) / (脂肪倍率 * 0.5) * wy;
@@ -112,6 +107,12 @@ namespace ウエイト日誌
 
         private void GridLine(double x1, double y1, double x2, double y2)
         {
+            GridLine(canvas1, x1, y1, x2, y2);
+        }
+
+        // The chart helpers below are shared with the calorie graph (TabGrid4).
+        internal static void GridLine(Canvas canvas, double x1, double y1, double x2, double y2)
+        {
             Line line1 = new Line();
             line1.X1 = x1;
             line1.Y1 = y1;
@@ -119,7 +120,19 @@ namespace ウエイト日誌
             line1.Y2 = y2;
             line1.StrokeThickness = 0.5;
             line1.Stroke = Brushes.Green;
-            canvas1.Children.Add(line1);
+            canvas.Children.Add(line1);
+        }
+
+        // A panel over the grid rectangle r, clipped to it, that the series are drawn on.
+        internal static Canvas GraphPanel(Canvas canvas, Rect r)
+        {
+            Canvas cv = new Canvas();
+            cv.Width = r.Width;
+            cv.Height = r.Height;
+            cv.Margin = new Thickness(r.X, r.Y, 0, 0);
+            cv.Clip = new RectangleGeometry(new Rect(0, 0, r.Width, r.Height));
+            canvas.Children.Add(cv);
+            return cv;
         }
 
         //目盛数値テキスト: the weight on the left and, with switch4, its BMI beside it inside the grid.

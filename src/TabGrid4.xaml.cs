@@ -103,7 +103,7 @@ namespace ウエイト日誌
 
             for (int i = 0; i <= rows; i++)
             {
-                GridLine(r.Left, (i * wy) + r.Y, r.Right, (i * wy) + r.Y);
+                TabGrid2_1_体重.GridLine(canvas1, r.Left, (i * wy) + r.Y, r.Right, (i * wy) + r.Y);
 
                 TextBlock tBlock = new TextBlock();
                 tBlock.Margin = new Thickness(0, (i * wy) + r.Y - 10, 0, 0);
@@ -115,31 +115,14 @@ namespace ウエイト日誌
             }
             for (int i = 0; i <= days; i++)
             {
-                GridLine((i * wx) + r.X, r.Top, (i * wx) + r.X, r.Bottom);
+                TabGrid2_1_体重.GridLine(canvas1, (i * wx) + r.X, r.Top, (i * wx) + r.X, r.Bottom);
             }
 
             //枠付グラフパネル: the clip keeps a negative total inside the grid.
-            Canvas cv = new Canvas();
-            cv.Width = r.Width;
-            cv.Height = r.Height;
-            cv.Margin = new Thickness(r.X, r.Y, 0, 0);
-            cv.Clip = new RectangleGeometry(new Rect(0, 0, r.Width, r.Height));
-            canvas1.Children.Add(cv);
+            Canvas cv = TabGrid2_1_体重.GraphPanel(canvas1, r);
 
             CalorieChart(cv, days, wx, wy, c => c.meal, Brushes.Orange);
             CalorieChart(cv, days, wx, wy, c => c.total, Brushes.Blue);
-        }
-
-        private void GridLine(double x1, double y1, double x2, double y2)
-        {
-            Line line1 = new Line();
-            line1.X1 = x1;
-            line1.Y1 = y1;
-            line1.X2 = x2;
-            line1.Y2 = y2;
-            line1.StrokeThickness = 0.5;
-            line1.Stroke = Brushes.Green;
-            canvas1.Children.Add(line1);
         }
 
         // A point at each day's column centre; a day with neither meals nor exercise adds none.
