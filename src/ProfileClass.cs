@@ -43,11 +43,13 @@ namespace ウエイト日誌
             }
             catch (System.Exception e)
             {
-                // Any other load failure leaves the document as it was; the method still reports
-                // true.
+                // Any other load failure, such as a malformed file or a missing folder, also
+                // starts from an empty root element, so later writes still work, and reports false.
                 _ = e.Message;
+                document.AppendChild(document.CreateElement("root"));
+                return false;
             }
-            // Always true, so callers cannot tell a loaded file from a new or failed one.
+            // True for a loaded file and for a new one.
             return true;
         }
 
@@ -59,12 +61,13 @@ namespace ウエイト日誌
                 filename = Path.Combine(folder, "Profile.xml");
             try
             {
-                // Save errors are swallowed too and the return value is always true.
                 document.Save(filename);
             }
             catch (System.Exception e)
             {
+                // A failed save reports false.
                 _ = e.Message;
+                return false;
             }
             return true;
         }

@@ -57,4 +57,18 @@ public class ProfileTests
         Assert.Equal("", loaded.GetString("User9"));
         Assert.Equal(2, loaded.list.Count);
     }
+
+    [Fact]
+    public void MalformedProfileStartsEmptyAndAFailedSaveReportsFalse()
+    {
+        string folder = NewFolder();
+        File.WriteAllText(Path.Combine(folder, "Profile.xml"), "<root><パーソナル>");
+        var profile = new ProfileClass();
+        Assert.False(profile.Load(folder));
+        profile.WriteInt("体重グラフ", "週幅", 3);
+        Assert.Equal(3, profile.ReadInt("体重グラフ", "週幅", "1"));
+
+        Assert.False(profile.Save(Path.Combine(folder, "無い")));
+        Assert.True(profile.Save(folder));
+    }
 }
