@@ -395,11 +395,12 @@ namespace ウエイト日誌
         public string ToCSVString()
         {
             // Field order must match the indices read in SetCSVString: date, holiday, skip,
-            // meal1-3, exercise, sub1, sub2, comment. Zero values are written as empty fields.
+            // meal1-3, exercise, sub1, sub2, comment. Zero values are written as empty fields, and
+            // a comment with a comma or a quote is quoted.
             return _date + "," + this.hday +
                     "," + this.skp +
                     "," + this.w1 + "," + this.w2 + "," + this.w3 + "," + this.ex +
-                    "," + this.su1 + "," + this.su2 + "," + _comment;
+                    "," + this.su1 + "," + this.su2 + "," + WeightClass.CsvField(_comment);
         }
         public void SetCSVString(string[] row)
         {

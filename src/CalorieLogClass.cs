@@ -85,9 +85,9 @@ namespace ウエイト日誌
         private int ToRp(int yy, int mm, int dd)
         {
             // Example: with topYY 2014, 2016/03/05 gives 2·372 + 2·31 + 4 = 810. Out-of-range
-            // dates map to slot 0, topYY's 1 January.
+            // dates give -1, which the callers treat as no slot.
             var n = (yy - this.topYY) * 372 + (mm - 1) * 31 + dd - 1;
-            if (n < 0 || n >= this.rec.Length) { return 0; }
+            if (n < 0 || n >= this.rec.Length) { return -1; }
             return n;
         }
         /// <summary>
@@ -133,7 +133,8 @@ namespace ウエイト日誌
             mLog.Clear();
             for (int i = 0; i < DateTime.DaysInMonth(dt.Year, dt.Month); i++)
             {
-                mLog.Add(rec[q++]);
+                // A month outside the twelve years gets empty days that carry only their dates.
+                mLog.Add(q < 0 ? new CalorieClass { date = string.Format("{0}/{1:00}/{2:00}", dt.Year, dt.Month, i + 1) } : rec[q++]);
             }
             return;
         }
@@ -151,9 +152,10 @@ namespace ウエイト日誌
                 dt = DateTime.Parse(date);
             }
             catch { return null; }
-            // Returns null only when the text does not parse. An out-of-range date returns slot
-            // 0's record.
+            // Returns null only when the text does not parse. An out-of-range date returns an
+            // empty record that carries only its date.
             var q = ToRp(dt.Year, dt.Month, dt.Day);
+            if (q < 0) { return new CalorieClass { date = dt.ToString("yyyy/MM/dd") }; }
             return rec[q];
         }
         /// <summary>
@@ -169,6 +171,7 @@ namespace ウエイト日誌
             }
             catch { return; }
             var q = this.ToRp(dt.Year, dt.Month, dt.Day);
+            if (q < 0) { return; }
             // Replaces the stored object, so later edits through the old reference no longer reach
             // the log.
             this.rec[q] = dat;

@@ -349,13 +349,23 @@ namespace ウエイト日誌
         public string ToCSVString()
         {
             // Field order is the file format read back by SetCSVString: date, four weighings, body
-            // fat, extra value, effort, note. Fields are not quoted, so a comma in the note or
-            // effort shifts the columns on reload.
+            // fat, extra value, effort, note. The effort and note are quoted when they hold a comma
+            // or a quote, so a comma in them keeps its column on reload.
             string text =
                 _date + "," +
                 w1 + "," + w2 + "," + w3 + "," + w4 + "," +
-                bodyfatw + "," + auxw + "," + _effort + "," + _comment;
+                bodyfatw + "," + auxw + "," + CsvField(_effort) + "," + CsvField(_comment);
             return text;
+        }
+
+        /// <summary>
+        /// Encloses a text field in quotes, doubling its own quotes, when it holds a comma or a
+        /// quote; the logs' TextFieldParser reads such a field back whole.
+        /// </summary>
+        static public string CsvField(string str)
+        {
+            if (str.IndexOfAny(new[] { ',', '"' }) < 0) return str;
+            return "\"" + str.Replace("\"", "\"\"") + "\"";
         }
 
         public void SetCSVString(string[] row)

@@ -113,9 +113,8 @@ namespace ウエイト日誌
     {
             // For example with topYY 2014, March 5 2025 maps to 11 * 372 + 2 * 31 + 4 = 4158.
             int n = (yy - topYY) * 372 + (mm - 1) * 31 + dd - 1;
-            // Any out-of-range date maps to slot 0, so it reads and writes the first day of the
-            // window instead of failing.
-            if (n < 0 || n >= rec.Length) return 0;
+            // A date outside the twelve years gives -1, which the callers treat as no slot.
+            if (n < 0 || n >= rec.Length) return -1;
             return n;
     }
 
@@ -161,7 +160,8 @@ namespace ウエイト日誌
             mLog.Clear();
             for (int i = 0; i < DateTime.DaysInMonth(dt.Year, dt.Month); i++)
             {
-                mLog.Add(rec[p++]);
+                // A month outside the twelve years gets empty days that carry only their dates.
+                mLog.Add(p < 0 ? new WeightClass { date = $"{dt.Year}/{dt.Month:00}/{i + 1:00}" } : rec[p++]);
             }
         }
 
@@ -178,6 +178,7 @@ namespace ウエイト日誌
                 return null;
             }
             int n = toRp(d.Year, d.Month, d.Day);
+            if (n < 0) return new WeightClass { date = d.ToString("yyyy/MM/dd") };
             return rec[n];
         }
 
@@ -192,6 +193,7 @@ namespace ウエイト日誌
 
             int n1 = toRp(dt1.Year, dt1.Month, dt1.Day);
             int n2 = toRp(dt2.Year,dt2.Month, dt2.Day);
+            if (n1 < 0) n1 = 0;
 
             mLog.Clear();
             // Padding slots for short months have no date and are left out.
@@ -218,6 +220,7 @@ namespace ウエイト日誌
                 return;
             }
             int n = toRp(date.Year, date.Month, date.Day);
+            if (n < 0) return;
             // Replaces the slot's object rather than copying into it, so the caller's instance
             // becomes the stored one.
             rec[n] = dat;

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using Microsoft.VisualBasic.FileIO;
 using Xunit;
 using ウエイト日誌;
 
@@ -64,5 +66,54 @@ public class WeightTests
         log.GetRec("2026/02/03").Comment = "b";
 
         Assert.Equal(new[] { "a", "b" }, log.GetAutoComplete());
+    }
+
+    [Fact]
+    public void CommasInNotesSurviveTheLogsParser()
+    {
+        var day = new WeightClass();
+        day.SetCSVString(new[] { "2026/02/10", "60.5", "", "", "", "", "", "①,②", "朝食抜き, \"夜\"は軽く" });
+        var read = new WeightClass();
+        read.SetCSVString(ParseRow(day.ToCSVString()));
+        Assert.Equal(("①,②", "朝食抜き, \"夜\"は軽く"), (read.effort, read.Comment));
+
+        var cal = new CalorieClass { date = "2026/02/10", meal1 = 500, Comment = "外食, 飲み会" };
+        var readCal = new CalorieClass();
+        readCal.SetCSVString(ParseRow(cal.ToCSVString()));
+        Assert.Equal(("外食, 飲み会", 500), (readCal.Comment, readCal.meal1));
+    }
+
+    [Fact]
+    public void DaysOutsideTheTwelveYearsAreNotTheFirstDay()
+    {
+        var log = new WeightLogClass();
+        log.Create(new DateTime(2026, 12, 14));
+        var first = new WeightClass();
+        first.SetCSVString(new[] { "2015/01/01", "70.0" });
+        log.SetRec(first);
+
+        WeightClass next = log.GetRec("2027/01/01");
+        Assert.Equal(("2027/01/01", 0.0), (next.date, next.average));
+        var month = new List<WeightClass>();
+        log.GetMonthData(0, new DateTime(2027, 1, 1), ref month);
+        Assert.Equal(31, month.Count);
+        Assert.Equal(("2027/01/01", "2027/01/31", 0.0), (month[0].date, month[30].date, month[0].average));
+
+        var cLog = new CalorieLogClass();
+        cLog.Create(new DateTime(2026, 12, 14));
+        cLog.SetRec(new CalorieClass { date = "2015/01/01", meal1 = 800 });
+        Assert.Equal(("2027/01/01", 0), (cLog.GetRec("2027/01/01").date, cLog.GetRec("2027/01/01").meal));
+        var cMonth = new List<CalorieClass>();
+        cLog.GetMonthData(0, new DateTime(2027, 1, 1), ref cMonth);
+        Assert.Equal(("2027/01/01", 0), (cMonth[0].date, cMonth[0].meal));
+    }
+
+    // Reads one row as the logs' Load does.
+    static string[] ParseRow(string line)
+    {
+        using var parser = new TextFieldParser(new StringReader(line));
+        parser.TextFieldType = FieldType.Delimited;
+        parser.SetDelimiters(",");
+        return parser.ReadFields();
     }
 }
