@@ -30,6 +30,7 @@ namespace ウエイト日誌
 
                 //アプリケーションを終了
                 this.Shutdown();
+                return;
             }
             // Shift_JIS, used by the log files, is not available on .NET 8 until the code pages
             // provider is registered. This must come before any log load or save.

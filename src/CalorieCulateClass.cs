@@ -63,13 +63,14 @@ namespace ウエイト日誌
             if (this.PersonalAge == 0) { return 0; }
             if (Weight == 0) { return 0; }
             double dCal;
-            // Example with PersonalSex 0, 50 kg, 160 cm, age 30: 0.1238 + 2.405 + 3.744 − 0.414 −
-            // 0.5473 = 5.3115 MJ, and 5311.5 / 4.186 ≈ 1268 kcal after truncation.
-            if (this.PersonalSex == 0)  // 女性
+            // PersonalSex 0 is 男性, as the settings dialog stores it. Example with PersonalSex 0,
+            // 50 kg, 160 cm, age 30: 0.1238 + 2.405 + 3.744 − 0.414 − 0.5473 = 5.3115 MJ, and
+            // 5311.5 / 4.186 ≈ 1268 kcal after truncation.
+            if (this.PersonalSex == 0)  // 男性
             {
                 dCal = 0.1238 + 0.0481 * Weight + 0.0234 * this.PersonalHeight - 0.0138 * this.PersonalAge - 0.5473;    // [MJ]
             }
-            else // 男性
+            else // 女性
             {
                 dCal = 0.1238 + 0.0481 * Weight + 0.0234 * this.PersonalHeight - 0.0138 * this.PersonalAge - 1.0946;    // [MJ]
             }

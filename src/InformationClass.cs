@@ -28,10 +28,10 @@ namespace ウエイト日誌
         public static bool VersionCheck(string data)
         {
             Version ver = Assembly.GetEntryAssembly().GetName().Version;
-            // Example: assembly version 1.5 gives 1.5, so data "1.6" returns true. Non-numeric
-            // data returns false.
-            double d1 = ver.Major + ver.Minor / 10.0;
-            if (!double.TryParse(data, out double d2))
+            // Example: assembly version 1.5 gives 1.5, so data "1.6" returns true, and 1.10 counts
+            // as newer than 1.9. Data that is not a version number returns false.
+            Version d1 = new Version(ver.Major, ver.Minor);
+            if (!Version.TryParse(data, out Version d2))
             {
                 return false;
             }

@@ -57,12 +57,12 @@ namespace ウエイト日誌
                 }
             }
 
-            // With at most one named user the current slot is forced back to 0, even if the only
-            // name is in another slot.
+            // With at most one named user the current slot is forced to that user's slot, or to 0
+            // when no slot has a name.
             if(cnt <= 1)
             {
-                currentUser = 0;
-                App.Property.Set("currentUser", 0);
+                currentUser = cnt == 1 ? index[0] : 0;
+                App.Property.Set("currentUser", currentUser);
                 App.Property.Save();
             }
             return cnt;
