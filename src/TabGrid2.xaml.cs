@@ -86,6 +86,7 @@ namespace ウエイト日誌
             // 4 weeks it is 72. With 10 records and 2 weeks it becomes -4.
             dayTracker.rp = recArray.Count - dayTracker.week * 7;
 
+            FatScale();
             Chart();
             Chart2();
 

@@ -190,11 +190,12 @@ namespace ウエイト日誌
             double d = 0;
             PointCollection sPoint = new PointCollection();
             // Runs from one record before topRp to one past the last day, so the line enters and
-            // leaves at both edges. Those two points lie outside the panel and are clipped.
+            // leaves at both edges. Those two points lie outside the panel and are clipped. Days
+            // before the first record are skipped.
             for (int i = -1; i <= xc; i++)
             {
                 n = topRp + i;
-                if (n < 0) return;
+                if (n < 0) continue;
 
                 if (n <= endRp && recArray.Count > n)
                 {

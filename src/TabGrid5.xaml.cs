@@ -298,10 +298,9 @@ namespace ウエイト日誌
             for (int i = -1; i <= xc; i++)
             {
                 int rc = dayTracker.rp + i;
-                // If the extended window reaches before the first record, the method returns
-                // before adding any polyline, so this series is not drawn at all.
+                // Days before the first record are skipped.
                 if (rc < 0)
-                    return;
+                    continue;
                 if (recArray.Count > rc)
                 {
                     // Stops at the first future day. The blank records after today never reach the

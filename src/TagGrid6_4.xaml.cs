@@ -34,10 +34,10 @@ namespace ウエイト日誌
             // gives 399 - 30 = 369.
             int datNo1 = (recArray.Count - 1) - (DateTime.Today - day1).Days;
             int datNo2 = (recArray.Count - 1) - (DateTime.Today - day2).Days;
-            // Days between the two dates, not counting the start day.
-            int diffDay = (day2 - day1).Days;
+            // Days in the period, counting both the start and the end day.
+            int diffDay = (day2 - day1).Days + 1;
 
-            // One page per 31 records: diffDay 30 gives 1 page, 61 gives 2.
+            // One page per 31 records: diffDay 31 gives 1 page, 32 gives 2.
             int n = (diffDay / 31) + 1;
             if (diffDay % 31 == 0) n--;
 

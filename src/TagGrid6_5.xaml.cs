@@ -74,9 +74,9 @@ namespace ウエイト日誌
             recList.Clear();
             for (int i = 0; i < 31; i++)
             {
-                // Rows past the end of recArray or past endRp are padded; e.g. with top 380 and
-                // endRp 399, rows 0 to 19 are real and 20 to 30 are blank.
-                if (top + i >= recArray.Count)
+                // Rows before the start or past the end of recArray, or past endRp, are padded;
+                // e.g. with top 380 and endRp 399, rows 0 to 19 are real and 20 to 30 are blank.
+                if (top + i < 0 || top + i >= recArray.Count)
                 {
                     recList.Add(rec0);
                     continue;

@@ -24,7 +24,7 @@ public partial class TagGrid6_6_食事履歴 : UserControl
         if (!initial)
         {
             initial = true;
-            label1.Content = mainWind.today.AddDays(-31).ToString("yyyy年MM月dd日 ～ ") + mainWind.today.ToString("yyyy年MM月dd日");
+            label1.Content = mainWind.today.AddDays(-30).ToString("yyyy年MM月dd日 ～ ") + mainWind.today.ToString("yyyy年MM月dd日");
             monthSpin1.SetRange(mainWind.today, mainWind.today.AddYears(-10), mainWind.today);
             dateSpin1.SetRange(mainWind.today, mainWind.today.AddYears(-10), mainWind.today);
             dateSpin2.SetRange(mainWind.today, mainWind.today.AddYears(-10), mainWind.today);

@@ -119,11 +119,10 @@ public partial class TagGrid6_7 : Window
             {
                 wnd7 = new FoodPrn();
                 wnd7.dt = wk;
-                // Only the day's first slot gets the date label.
+                // Only the day's first kept row gets the date label.
                 if (pst == 0)
                 {
                     wnd7.date = wk.ToString("MM/dd(ddd)");
-                    pst = 1;
                 }
                 string _date = wk.ToString("yyyy/MM/dd");
                 wnd7.week = (int)wk.DayOfWeek;
@@ -140,7 +139,7 @@ public partial class TagGrid6_7 : Window
                 wnd7.夕食 = item;
                 wnd7.夕食cal = cal;
                 // A row is kept only when at least one meal in it has calories.
-                if (n1 + n2 + n3 != 0) recview.Add(wnd7);
+                if (n1 + n2 + n3 != 0) { recview.Add(wnd7); pst = 1; }
             }
             if (recview.Count == 0)
             {
