@@ -79,6 +79,9 @@ namespace ウエイト日誌
                         アイテムList[i-1].Add(a.Substring(n + 1));
                     }
                 }
+                // Set to something else first, as in the category handler, so that a second call,
+                // which assigns the same list again, still refreshes the box.
+                tx.ItemsSource = "";
                 tx.ItemsSource = アイテムList[i - 1];
             }
         }

@@ -52,15 +52,15 @@ namespace ウエイト日誌
 			Label label3 = FindName(name1) as Label;
 
 			// These are cleared first, so an empty name or a calorie of 0 or less leaves the row
-			// blank.
+			// blank, and the total is worked out again without it.
 			label1.Content = "";
 			label2.Content = "";
 			label3.Content = "";
 
-			if ((name == "") || (cal <= 0))	return;
+			if ((name == "") || (cal <= 0))	{ 集計(); return; }
 			// The first 12 characters are the time and distance prefix, e.g. "0, 30,005.0,", and
 			// the category and activity follow it.
-			if (name.Length < 13)			return;
+			if (name.Length < 13)			{ 集計(); return; }
 
 			// The first colon after the prefix splits category from activity. With no colon, both
 			// stay blank but the calorie still shows.

@@ -121,10 +121,10 @@ namespace ウエイト日誌
 		{
 			integerUpDown.Focus();
 			if (data.Length < 13) return;
-			string[] d = data.Split(',');
+			string[] d = data.Split(',', 4);
 			if (d.Length < 4) return;
 			if (d[0] != "1") return;
-			string[] p = d[3].Split(":");
+			string[] p = d[3].Split(":", 2);
 			if (p.Length < 2) return;
 			textBox1.Text = p[0];
 			textBox2.Text = p[1];

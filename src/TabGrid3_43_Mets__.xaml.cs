@@ -51,11 +51,11 @@ namespace ウエイト日誌
 			{
 				if (data.Length >= 13)
 				{
-					string[] d = data.Split(',');
+					string[] d = data.Split(',', 4);
 					if(d.Length >= 4)
 					{
 						if (d[0] != "2") continue;
-						string[] p = d[3].Split(":");
+						string[] p = d[3].Split(":", 2);
 						if (p.Length >= 2)
 						{
 							string cat = p[0];
@@ -88,11 +88,11 @@ namespace ウエイト日誌
 			{
 				if (data.Length >= 13)
 				{
-					string[] d = data.Split(',');
+					string[] d = data.Split(',', 4);
 					if (d.Length >= 4)
 					{
 						if (d[0] != "2") continue;
-						string[] p = d[3].Split(":");
+						string[] p = d[3].Split(":", 2);
 						if (p.Length >= 2)
 						{
 							if (cate != p[0]) continue;
@@ -119,10 +119,10 @@ namespace ウエイト日誌
 		{
 			integerUpDown1.Focus();
 			if (data.Length < 13) return;
-			string[] d = data.Split(',');
+			string[] d = data.Split(',', 4);
 			if (d.Length < 4) return;
 			if (d[0] != "2") return;
-			string[] p = d[3].Split(":");
+			string[] p = d[3].Split(":", 2);
 			if (p.Length < 2) return;
 			textBox1.Text = p[0];
 			textBox2.Text = p[1];

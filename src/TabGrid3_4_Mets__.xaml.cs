@@ -119,15 +119,16 @@ namespace ウエイト日誌
 		{
 			integerUpDown.Focus();
 
-			if (data.Length < 21) return;
+			// The shortest code, with both names empty, is 13 characters.
+			if (data.Length < 13) return;
 
-			// The expected form is "0,time,distance,category:activity". A comma inside the
-			// category or activity cuts the last field.
-			string[] sp = data.Split(',');
+			// The expected form is "0,time,distance,category:activity". The last field runs to
+			// the end, so a comma inside the category or activity stays in it.
+			string[] sp = data.Split(',', 4);
 			if (sp.Length < 4) return;
 
 			if (sp[0] != "0") return;
-			string[] sp1 = sp[3].Split(":");
+			string[] sp1 = sp[3].Split(":", 2);
 			if (sp1.Length < 2) return;
 			textBox1.Text = sp1[0];
 			textBox2.Text = sp1[1];

@@ -44,15 +44,15 @@ namespace ウエイト日誌
 
         private void Button_Click_2(object sender, RoutedEventArgs e)
         {
+            // A pending operator is applied before closing, an empty right operand counting as 0,
+            // so "12+3" then OK returns "15" and "12+" then OK returns "12".
+            if (op != 0) {
+                btnE_Click(sender, e);
+            }
             dat = (string)label01.Content;
             if (dat == "") {
                 DialogResult = true;
                 return;
-            }
-            // A pending operator is applied before closing, so "12+3" then OK returns "15".
-            if (op != 0) {
-                btnE_Click(sender, e);
-                dat = (string)label01.Content;
             }
             DialogResult = true;
         }

@@ -365,9 +365,9 @@ namespace ウエイト日誌
 			int.TryParse(textBox1.Text, out int day1);
 			// This is the percentage of body weight to lose, scaled to a 31-day month. For
 			// example, 3 kg from 70 kg is 4.3%: over 31 days the band is yellow, over 62 days
-			// (2.1%) it is hidden, and 5% or more is red.
+			// (2.1%) it is hidden, and 5% or more is red. With no days there is no band.
 			double dd = perdent * 31 / day1;
-			if (dd < 3)
+			if (day1 <= 0 || dd < 3)
 			{
 				rect03.Visibility = Visibility.Hidden;
 			}
@@ -526,9 +526,6 @@ namespace ウエイト日誌
 				datePicker1.FocusSet();
 				return;
 			}
-			mainWind.profile.WriteString("目標", "開始日", ((DateTime)day1).ToShortDateString());
-			mainWind.profile.WriteString("目標", "終了日", ((DateTime)day2).ToShortDateString());
-			mainWind.profile.WriteDouble1("目標", "開始体重", weight);
 			if (textBox2.Text == "")
 			{
 				減体重 = 0;
@@ -543,6 +540,11 @@ namespace ウエイト日誌
 				textBox2.Focus();
 				return;
 			}
+			// The goal is written only once every value has passed, so a rejected loss leaves
+			// the stored goal as it was.
+			mainWind.profile.WriteString("目標", "開始日", ((DateTime)day1).ToShortDateString());
+			mainWind.profile.WriteString("目標", "終了日", ((DateTime)day2).ToShortDateString());
+			mainWind.profile.WriteDouble1("目標", "開始体重", weight);
 			mainWind.profile.WriteDouble1("目標", "目標減量", 減体重);
 			mainWind.profile.Save("");
 			DialogResult = true;
