@@ -131,11 +131,12 @@ namespace ウエイト日誌
         private void NUDTextBox_TextChanged(object sender, TextChangedEventArgs e)
         {
             double ivalue = 0.0;
-            // Setting Text here raises TextChanged again, so the nested call reports startvalue.
-            // Empty text reports 0.
+            // Setting Text here raises TextChanged again, so the nested call reports startvalue
+            // and this call reports nothing. Empty text reports 0.
             if ((NUDTextBox.Text != "") && (!double.TryParse(NUDTextBox.Text, out ivalue)))
             {
                 NUDTextBox.Text = startvalue.ToString();
+                return;
             }
             // The caret moves to the end so that typing continues after the text is rewritten.
             NUDTextBox.SelectionStart = NUDTextBox.Text.Length; //カーソルを文字列の末尾へ移動
@@ -155,13 +156,13 @@ namespace ウエイト日誌
         {
             double sdata;
             // Empty or unparsable text counts as 0. Wheel up (Delta >= 0) steps up using the same
-            // clamping as the buttons.
+            // clamping as the buttons, where a Maxvalue of 0 means no upper limit.
             double.TryParse(NUDTextBox.Text, out sdata);
             if (e.Delta >= 0)
             {
-                if (sdata == Maxvalue) return;
+                if (Maxvalue != 0 && sdata == Maxvalue) return;
 
-                if (sdata + Increment >= Maxvalue)
+                if (Maxvalue != 0 && sdata + Increment >= Maxvalue)
                 {
                     NUDTextBox.Text = string.Format("{0:F1}", Maxvalue);
                     return;
@@ -199,10 +200,12 @@ namespace ウエイト日誌
 
         private void NUDTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
-            int ivalue = 0;
-            if ((NUDTextBox.Text != "") && (!int.TryParse(NUDTextBox.Text, out ivalue)))
+            double ivalue = 0.0;
+            // As in TextChanged, replaced text is reported by the nested TextChanged alone.
+            if ((NUDTextBox.Text != "") && (!double.TryParse(NUDTextBox.Text, out ivalue)))
             {
                 NUDTextBox.Text = startvalue.ToString();
+                return;
             }
             NUDTextBox.SelectionStart = NUDTextBox.Text.Length; //カーソルを文字列の末尾へ移動
 

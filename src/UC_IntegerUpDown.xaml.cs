@@ -127,10 +127,11 @@ namespace ウエイト日誌
         {
             int ivalue = 0;
             // Assigning Startvalue raises TextChanged again, so the nested call reports the
-            // restored value. Empty text reports 0.
+            // restored value and this call reports nothing. Empty text reports 0.
             if ((NUDTextBox.Text != "") && (!int.TryParse(NUDTextBox.Text, out ivalue)))
             {
                 NUDTextBox.Text = Startvalue.ToString();
+                return;
             }
             NUDTextBox.SelectionStart = NUDTextBox.Text.Length; //カーソルを文字列の末尾へ移動
 
@@ -188,9 +189,11 @@ namespace ウエイト日誌
         private void NUDTextBox_LostFocus(object sender, RoutedEventArgs e)
         {
             int ivalue = 0;
+            // As in TextChanged, replaced text is reported by the nested TextChanged alone.
             if ((NUDTextBox.Text != "") && (!int.TryParse(NUDTextBox.Text, out ivalue)))
             {
                 NUDTextBox.Text = Startvalue.ToString();
+                return;
             }
             NUDTextBox.SelectionStart = NUDTextBox.Text.Length; //カーソルを文字列の末尾へ移動
 

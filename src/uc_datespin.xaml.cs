@@ -30,6 +30,8 @@ public partial class DateSpin : UserControl
         get { return datePicker1.SelectedDate; }
         set
         {
+            // date follows first, so listeners of the raised event read the new value.
+            date = value ?? date;
             datePicker1.SelectedDate = value;
             backup = value;
         }
@@ -82,6 +84,7 @@ public partial class DateSpin : UserControl
 
     public void Back()
     {
+        date = backup ?? date;
         datePicker1.SelectedDate = backup;
     }
 
@@ -129,11 +132,13 @@ public partial class DateSpin : UserControl
 
     /// <summary>
     /// The up button moves one day earlier, toward dateMin, while wheel-up moves later. A value
-    /// past the bound is clamped first, and at the bound the button only beeps.
+    /// past the bound is clamped first, and at the bound the button only beeps. With no date
+    /// picked, the buttons and the wheel do nothing. Each step keeps the value before it for Back.
     /// </summary>
     private void NUDButtonUP_Click(object sender, RoutedEventArgs e)
     {
         DateTime? dt = datePicker1.SelectedDate;
+        if (dt == null) return;
         if (dt < dateMin)
         {
             dt = dateMin;
@@ -144,6 +149,7 @@ public partial class DateSpin : UserControl
             errBeep();
             return;
         }
+        backup = dt;
         date = (DateTime)dt;
         date = date.AddDays(-1);
         datePicker1.SelectedDate = date;
@@ -152,6 +158,7 @@ public partial class DateSpin : UserControl
     private void NUDButtonDown_Click(object sender, RoutedEventArgs e)
     {
         DateTime? dt = datePicker1.SelectedDate;
+        if (dt == null) return;
         if (dt > dateMax)
         {
             dt = dateMax;
@@ -162,6 +169,7 @@ public partial class DateSpin : UserControl
             errBeep();
             return;
         }
+        backup = dt;
         date = (DateTime)dt;
         date = date.AddDays(1);
         datePicker1.SelectedDate = date;
@@ -171,6 +179,7 @@ public partial class DateSpin : UserControl
     private void UserControl_MouseWheel(object sender, MouseWheelEventArgs e)
     {
         DateTime? dt = datePicker1.SelectedDate;
+        if (dt == null) return;
         // Wheel up moves one day later and wheel down one day earlier. Each stops with a beep at
         // dateMax or dateMin.
         if (e.Delta >= 0) // Up
@@ -203,6 +212,7 @@ public partial class DateSpin : UserControl
             date = (DateTime)dt;
             date = date.AddDays(-1);
         }
+        backup = dt;
         datePicker1.SelectedDate = date;
         EventSet();
     }

@@ -24,12 +24,11 @@ namespace ウエイト日誌
         }
 
         /// <summary>
-        /// Resets date to today but keeps the bounds, so a current date passed to SetRange before
-        /// load is replaced.
+        /// Starts at today unless SetRange has already given a date, which is kept.
         /// </summary>
         private void ButtonSpinner_Loaded(object sender, RoutedEventArgs e)
         {
-            date = DateTime.Today;
+            if (date == default) date = DateTime.Today;
             data.DataContext = date;
         }
 
