@@ -202,12 +202,12 @@ namespace ウエイト日誌
         {
             int p;
             this.autoComplete.Clear();
-            foreach (var rl1 in rec)
+            foreach (var item in rec)
             {
-                if (rl1 == null || rl1.Comment == "") { continue; }
+                if (item == null || item.Comment == "") { continue; }
                 // Inserting at ~p keeps the list sorted and free of duplicates.
-                p = this.autoComplete.BinarySearch(rl1.Comment);
-                if (p < 0) { this.autoComplete.Insert(~p, rl1.Comment); }
+                p = this.autoComplete.BinarySearch(item.Comment);
+                if (p < 0) { this.autoComplete.Insert(~p, item.Comment); }
             }
             return this.autoComplete;
         }

@@ -26,7 +26,7 @@ namespace ウエイト日誌
         public List<CalorieClass> CalorieArray = new List<CalorieClass>();
 
         public Win32Class win32 = new Win32Class();
-        private bool flag2 = false;
+        private bool tab3Refreshed = false;
 
         public MainWindow()
         {
@@ -178,11 +178,11 @@ namespace ウエイト日誌
         }
         private void Tab_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Tab 3 is refreshed only the first time it is selected; flag2 blocks repeats.
+            // Tab 3 is refreshed only the first time it is selected; tab3Refreshed blocks repeats.
             // DataUpdate refreshes it again later.
-            if (this.tab.SelectedIndex == 2 && this.flag2 == false)
+            if (this.tab.SelectedIndex == 2 && this.tab3Refreshed == false)
             {
-                this.flag2 = true;
+                this.tab3Refreshed = true;
                 this.tabGrid3.Refresh();
             }
         }

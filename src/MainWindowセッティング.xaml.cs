@@ -42,16 +42,16 @@ namespace ウエイト日誌
             // Limits the calendar so no future date can be picked.
             this.datePicker1.DisplayDateEnd = System.DateTime.Today;
 
-            double wgt;
-            wgt = this.mainWnd.profile.ReadDouble1("パーソナル", "生活強度平日", "1.3");
-            if (wgt < 1.2 || wgt > 1.9) wgt = 1.3;
+            double level;
+            level = this.mainWnd.profile.ReadDouble1("パーソナル", "生活強度平日", "1.3");
+            if (level < 1.2 || level > 1.9) level = 1.3;
             // Maps 1.2–1.9 onto combo items 0–7, e.g. 1.5 → 15 − 12 = 3. Values outside that range
             // were reset to 1.3 above, so the index is always valid.
-            this.comboBox2.SelectedIndex = (int)((wgt * 10.0) - 12.0);
+            this.comboBox2.SelectedIndex = (int)((level * 10.0) - 12.0);
 
-            wgt = this.mainWnd.profile.ReadDouble1("パーソナル", "生活強度休日", "1.3");
-            if (wgt < 1.2 || wgt > 1.9) wgt = 1.3;
-            this.comboBox3.SelectedIndex = (int)((wgt * 10.0) - 12.0);
+            level = this.mainWnd.profile.ReadDouble1("パーソナル", "生活強度休日", "1.3");
+            if (level < 1.2 || level > 1.9) level = 1.3;
+            this.comboBox3.SelectedIndex = (int)((level * 10.0) - 12.0);
 
             this.textBox6.Text = this.mainWnd.profile.ReadString("パーソナル", "サブグラフ", "ウエスト");
 
@@ -72,31 +72,31 @@ namespace ウエイト日誌
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            double wgt;
+            double height;
             // On invalid height the dialog stays open and nothing is written.
-            if (double.TryParse(this.textBox1.Text, out wgt) == false ||
-                wgt < 100.0 || wgt > 220.0)
+            if (double.TryParse(this.textBox1.Text, out height) == false ||
+                height < 100.0 || height > 220.0)
             {
                 MessageBox.Show("100.0～220.0のまでの数値を入力してください", "身長", MessageBoxButton.OK, MessageBoxImage.Error);
                 this.textBox1.Focus();
                 return;
             }
 
-            this.mainWnd.profile.WriteDouble1("パーソナル", "身長", wgt);
+            this.mainWnd.profile.WriteDouble1("パーソナル", "身長", height);
             this.mainWnd.profile.WriteInt("パーソナル", "性別", this.radioButton1.IsChecked == true ? 0 : 1);
             var bday = this.datePicker1.SelectedDate;
             // Written as yyyy/MM/dd so that the DateTime.TryParse in Window_Loaded_1 reads it
             // back.
             this.mainWnd.profile.WriteString("パーソナル", "生年月日", bday.HasValue ? bday.Value.ToString("yyyy/MM/dd") : new DateTime(1999, 10, 10).ToString("yyyy/MM/dd"));
-            int hoge;
-            hoge = this.comboBox2.SelectedIndex;
-            if (hoge < 0) hoge = 2;
+            int index;
+            index = this.comboBox2.SelectedIndex;
+            if (index < 0) index = 2;
             // Reverses the load mapping: index 3 → (12 + 3) / 10 = 1.5. With nothing selected,
             // index 2 is used, which stores 1.4.
-            this.mainWnd.profile.WriteDouble1("パーソナル", "生活強度平日", (double)(12 + hoge) / 10.0);
-            hoge = this.comboBox3.SelectedIndex;
-            if (hoge < 0) hoge = 2;
-            this.mainWnd.profile.WriteDouble1("パーソナル", "生活強度休日", (double)(12 + hoge) / 10.0);
+            this.mainWnd.profile.WriteDouble1("パーソナル", "生活強度平日", (double)(12 + index) / 10.0);
+            index = this.comboBox3.SelectedIndex;
+            if (index < 0) index = 2;
+            this.mainWnd.profile.WriteDouble1("パーソナル", "生活強度休日", (double)(12 + index) / 10.0);
             this.mainWnd.profile.WriteString("パーソナル", "サブグラフ", this.textBox6.Text);
 
             this.mainWnd.profile.WriteString("パーソナル", "努力目標1", this.textBox10.Text.Trim());
@@ -140,9 +140,9 @@ namespace ウエイト日誌
             if (bay.Year >= System.DateTime.Today.Year) return;
             try
             {
-                var geregorianCal_JPN = new JapaneseCalendar();
+                var japaneseCalendar = new JapaneseCalendar();
                 var culture = new CultureInfo("ja-jp");
-                culture.DateTimeFormat.Calendar = geregorianCal_JPN;
+                culture.DateTimeFormat.Calendar = japaneseCalendar;
 
                 // With JapaneseCalendar, "g" is the era name and "yy" is the year within that era.
                 this.label4.Content = datetime.ToString("gyy年MM月dd日", culture);

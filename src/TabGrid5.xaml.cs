@@ -536,7 +536,7 @@ namespace ウエイト日誌
         }
 
 
-        void DateDisplay(Canvas hwnd, double x, double y, double w, int lineNo)
+        void DateDisplay(Canvas cv, double x, double y, double w, int lineNo)
         {
             // Columns past the end of the records get no date label.
             if (dayTracker.rp + lineNo >= recArray.Count)
@@ -567,12 +567,12 @@ namespace ウエイト日誌
             if (w > 75)
             {
                 label.Content = dt.ToString("MM/dd (ddd)");
-                hwnd.Children.Add(label);
+                cv.Children.Add(label);
             }
             else if (w > 50)
             {
                 label.Content = dt.ToString("MM/dd");
-                hwnd.Children.Add(label);
+                cv.Children.Add(label);
             }
             else
             {
@@ -587,7 +587,7 @@ namespace ウエイト日誌
                     rotateTransform.Angle = 45;
                     label.LayoutTransform = rotateTransform;
                     label.Content = dt.ToString("MM/dd");
-                    hwnd.Children.Add(label);
+                    cv.Children.Add(label);
                 }
                 else
                 {
@@ -596,7 +596,7 @@ namespace ウエイト日誌
                     rotateTransform.Angle = 90;
                     label.LayoutTransform = rotateTransform;
                     label.Content = dt.ToString("MM/dd");
-                    hwnd.Children.Add(label);
+                    cv.Children.Add(label);
                 }
             }
         }

@@ -139,13 +139,13 @@ namespace ウエイト日誌
 
 			DateTime? day = datePicker1.Value;
 			if (day == null) return;
-			DateTime neko = (DateTime)day;
+			DateTime start = (DateTime)day;
 			// A day count that would put the end date more than one year past the start is
 			// ignored, and 日数 and the end date stay as they were.
-			if (neko.AddDays(n) > neko.AddYears(1)) return;
+			if (start.AddDays(n) > start.AddYears(1)) return;
 
 			日数 = n;
-			datePicker2.Value = neko.AddDays(n);
+			datePicker2.Value = start.AddDays(n);
 			集計();
 		}
 		//------------------------------------------------------------------------------
