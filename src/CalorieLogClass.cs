@@ -75,7 +75,7 @@ namespace ウエイト日誌
                     if (row[0] == "") { continue; }
                     // An unparseable date becomes year 1 and is dropped by the range check below.
                     // Future dates are dropped too.
-                    try { dt = DateTime.ParseExact(row[0], "yyyy/MM/dd", null); } catch (Exception e) { var dummy = e.Message; dt = new DateTime(0); }
+                    try { dt = DateTime.ParseExact(row[0], "yyyy/MM/dd", null); } catch (Exception) { dt = new DateTime(0); }
                     if (dt.Year < this.topYY || dt.Year > this.topYY + 12 || dt > this.today) { continue; }
                     p = this.ToRp(dt.Year, dt.Month, dt.Day);
                     this.rec[p].SetCSVString(row);

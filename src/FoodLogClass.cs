@@ -55,7 +55,7 @@ namespace ウエイト日誌
                 {
                     string[] row = tfp.ReadFields();
                     if (row[0] == "") { continue; }
-                    try { dt = DateTime.ParseExact(row[0], "yyyy/MM/dd", null); } catch (Exception e) { var dummy = e.Message; dt = new DateTime(0); }
+                    try { dt = DateTime.ParseExact(row[0], "yyyy/MM/dd", null); } catch (Exception) { dt = new DateTime(0); }
                     // Keeps only the last ten years up to today. Unparseable dates become year 1
                     // and are dropped.
                     if (dt < today.AddYears(-10) || dt > today) { continue; }

@@ -11,8 +11,7 @@ namespace ウエイト日誌
     {
         public int currentUser = 0;
         public int mode = 0;
-        private MainWindow? mainWnd;
-        private readonly int[] arr = new int[5];
+        private MainWindow mainWnd;
 
         public MainWindow_ユーザー()
         {

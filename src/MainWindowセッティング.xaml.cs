@@ -93,10 +93,10 @@ namespace ウエイト日誌
             if (index < 0) index = 2;
             // Reverses the load mapping: index 3 → (12 + 3) / 10 = 1.5. With nothing selected,
             // index 2 is used, which stores 1.4.
-            this.mainWnd.profile.WriteDouble1("パーソナル", "生活強度平日", (double)(12 + index) / 10.0);
+            this.mainWnd.profile.WriteDouble1("パーソナル", "生活強度平日", (12 + index) / 10.0);
             index = this.comboBox3.SelectedIndex;
             if (index < 0) index = 2;
-            this.mainWnd.profile.WriteDouble1("パーソナル", "生活強度休日", (double)(12 + index) / 10.0);
+            this.mainWnd.profile.WriteDouble1("パーソナル", "生活強度休日", (12 + index) / 10.0);
             this.mainWnd.profile.WriteString("パーソナル", "サブグラフ", this.textBox6.Text);
 
             this.mainWnd.profile.WriteString("パーソナル", "努力目標1", this.textBox10.Text.Trim());
@@ -126,18 +126,13 @@ namespace ウエイト日誌
 
         private void DateCal()
         {
-            System.DateTime.TryParse(datePicker1.Text, out DateTime tmp);
-
             if (!datePicker1.SelectedDate.HasValue) return;
-            DateTime bay = datePicker1.SelectedDate.Value;
-
-            System.DateTime datetime = bay;
-
+            DateTime birthday = datePicker1.SelectedDate.Value;
 
             // No label update for years before 1900 or from the current year onward; the label
             // keeps its previous text.
-            if (bay.Year < 1900) return;
-            if (bay.Year >= System.DateTime.Today.Year) return;
+            if (birthday.Year < 1900) return;
+            if (birthday.Year >= System.DateTime.Today.Year) return;
             try
             {
                 var japaneseCalendar = new JapaneseCalendar();
@@ -145,14 +140,14 @@ namespace ウエイト日誌
                 culture.DateTimeFormat.Calendar = japaneseCalendar;
 
                 // With JapaneseCalendar, "g" is the era name and "yy" is the year within that era.
-                this.label4.Content = datetime.ToString("gyy年MM月dd日", culture);
+                this.label4.Content = birthday.ToString("gyy年MM月dd日", culture);
                 string text = this.mainWnd.profile.ReadString("パーソナル", "生年月日", "1999/10/10");
-                this.mainWnd.profile.WriteString("パーソナル", "生年月日", datetime.ToString("yyyy/MM/dd"));
+                this.mainWnd.profile.WriteString("パーソナル", "生年月日", birthday.ToString("yyyy/MM/dd"));
 
                 CalorieCulateClass cal;
                 cal = new CalorieCulateClass(this.mainWnd.profile);
                 double age = cal.GetAge(System.DateTime.Today.ToString("yyyy/MM/dd"));
-                this.label4.Content = datetime.ToString("gyy年 /", culture) + age.ToString(" 0.0歳");
+                this.label4.Content = birthday.ToString("gyy年 /", culture) + age.ToString(" 0.0歳");
                 this.mainWnd.profile.WriteString("パーソナル", "生年月日", text);
             }
             catch
@@ -179,10 +174,7 @@ namespace ウエイト日誌
                 process.StartInfo.FileName = filepath;
                 process.Start();
             }
-            catch (Exception ex)
-            {
-                ex.ToString();
-            }
+            catch (Exception) { }
         }
 
         private void Button_Click_3(object sender, RoutedEventArgs e)
@@ -196,10 +188,7 @@ namespace ウエイト日誌
                 process.StartInfo.FileName = filepath;
                 process.Start();
             }
-            catch (Exception ex)
-            {
-                ex.ToString();
-            }
+            catch (Exception) { }
         }
     }
 }

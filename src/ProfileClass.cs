@@ -41,11 +41,10 @@ namespace ウエイト日誌
                 XmlElement elem1 = document.CreateElement("root");
                 document.AppendChild(elem1);
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 // Any other load failure, such as a malformed file or a missing folder, also
                 // starts from an empty root element, so later writes still work, and reports false.
-                _ = e.Message;
                 document.AppendChild(document.CreateElement("root"));
                 return false;
             }
@@ -63,10 +62,9 @@ namespace ウエイト日誌
             {
                 document.Save(filename);
             }
-            catch (System.Exception e)
+            catch (System.Exception)
             {
                 // A failed save reports false.
-                _ = e.Message;
                 return false;
             }
             return true;

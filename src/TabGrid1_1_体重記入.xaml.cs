@@ -379,7 +379,7 @@ namespace ウエイト日誌 {
 			}
 			// With count 0 this divides by zero and gives NaN, so the next check resets the
 			// average to 0 before it is shown.
-			double heikin = weight / ( double )count;
+			double heikin = weight / count;
 			if ( count == 0 ) {
 				heikin = 0;
 			}

@@ -223,7 +223,7 @@ namespace ウエイト日誌
                         // With no nonzero value in the window, no point is added and the polyline
                         // joins its neighbours directly.
                         if (zcount == 0) continue;
-                        d = waux / (double)zcount;
+                        d = waux / zcount;
                     }
 
                     // Zero counts as no record and adds no point.

@@ -147,7 +147,7 @@ namespace ウエイト日誌
 				doubleUpDown.Text = tmpdist.ToString("##0.0");
 			}
 
-			double speed = tmpdist / ((double)tmptime / 60.0);
+			double speed = tmpdist / (tmptime / 60.0);
 			textBox5.Text = speed.ToString("#0.0");
 
 			if (cal != 0)
@@ -204,7 +204,7 @@ namespace ウエイト日誌
 			if (!int.TryParse(integerUpDown.Text, out time)) return;
 			if ((time <= 0) || (time > 720)) return;
 
-            double cal = (mets - 1) * ((double)time / 60.0) * parent.weight * 1.05;
+            double cal = (mets - 1) * (time / 60.0) * parent.weight * 1.05;
 			textBox4.Text = cal.ToString("#0");
             return;
 		}

@@ -15,7 +15,7 @@ namespace ウエイト日誌
     /// </summary>
     public partial class TabGrid5 : System.Windows.Controls.UserControl
     {
-        public MainWindow? mainWind;
+        public MainWindow mainWind;
         private List<WeightClass> recArray = new List<WeightClass> { };
         public bool initial;
         private bool weightMode = true;
@@ -178,7 +178,7 @@ namespace ウエイト日誌
             // kept below the grid instead of 50.
             if (dbWidth / xc >= 50)
                 dbHeight = canvas1.ActualHeight - 25;
-            double wx = (double)(dbWidth / xc);
+            double wx = dbWidth / xc;
             rc.Width = xc * wx;
             double wy = (dbHeight - 20) / yc;
             y幅 = wy;
@@ -578,8 +578,7 @@ namespace ウエイト日誌
             {
                 label.Width = 50;
                 label.Height = 24;
-                RotateTransform rotateTransform = null;
-                rotateTransform = new RotateTransform();
+                RotateTransform rotateTransform = new RotateTransform();
                 rotateTransform.CenterX = 0;
                 rotateTransform.CenterY = 0;
                 if (w > 30)

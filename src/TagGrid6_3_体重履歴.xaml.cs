@@ -70,7 +70,6 @@ namespace ウエイト日誌
             }
             else if (n == 1)
             {       //１月分
-                DateTime dt1 = monthSpin1.date;
                 tag64.day1 = new DateTime(monthSpin1.date.Year, monthSpin1.date.Month, 1);
                 //当月なら今日まで
                 int day;

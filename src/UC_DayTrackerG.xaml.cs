@@ -56,7 +56,7 @@ namespace ウエイト日誌
             set
             {
                 _week = value;
-                slider1.Value = (double)value;
+                slider1.Value = value;
             }
         }
 

@@ -92,9 +92,8 @@ namespace ウエイト日誌
                     {
                         date = DateTime.ParseExact(row[0], "yyyy/MM/dd", null);
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
-                        _ = ex.Message;
                         // An unreadable date becomes year 1, which the range check below always
                         // drops.
                         date = new DateTime(0);

@@ -28,7 +28,6 @@ public partial class TagGrid6_7 : Window
     {
         recArray = new List<FoodPrn>();
         GetArray();
-        var achieve = day1;
         int up = recArray.Count;
         // Page count is the ceiling of rows/56. 56 rows give 1 page, 57 give 2, and no rows give 0
         // pages and an empty document.
